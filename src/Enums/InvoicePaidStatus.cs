@@ -13,6 +13,7 @@ namespace solneVik.Invoicing.Library.Enums
         RefundDenied = 5,
         RefundedPartially = 6,
         RefundedTotally = 7,
-        Free = 8
+        Free = 8,
+        Unknown = 9
     }
 }
