@@ -49,10 +49,10 @@ namespace solneVik.Invoicing.Library.Dtos.Invoices.Entities
             {
                 country = parsedCountry;
             }
-            else if (Enum.IsDefined(typeof(MyKey4InvoicingCountry), countryToken.Value<int>()))
+            else if (countryToken.Type == JTokenType.Integer && Enum.IsDefined(typeof(MyKey4InvoicingCountry), countryToken.Value<int>()))
             {
-                // A number that is not a defined value leaves country as None, which gives the
-                // base metadata type.
+                // A number that is not a defined value, other text or null leaves country as None,
+                // which gives the base metadata type.
                 country = (MyKey4InvoicingCountry)countryToken.Value<int>();
             }
 
