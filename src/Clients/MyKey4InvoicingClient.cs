@@ -73,11 +73,7 @@ namespace solneVik.Invoicing.Library.Clients
 
             if (!response.IsSuccessStatusCode)
             {
-                var code = response.StatusCode;
-                var message = callerName;
-                var content = await response.Content.ReadAsStringAsync();
-
-                throw new MyKey4InvoicingClientException(code, message, content);
+                throw new MyKey4InvoicingClientException(response.StatusCode, callerName, await response.Content.ReadAsStringAsync());
             }
         }
 
@@ -89,8 +85,7 @@ namespace solneVik.Invoicing.Library.Clients
             HttpContent body = null;
             if (contract.Body != null)
             {
-                var bodyContent = JsonConvert.SerializeObject(contract.Body, JsonOptions.Value);
-                body = new StringContent(bodyContent, Encoding.UTF8, "application/json");
+                body = new StringContent(JsonConvert.SerializeObject(contract.Body, JsonOptions.Value), Encoding.UTF8, "application/json");
             }
 
             // The relative path resolves against the base URL by standard URI rules, so a base
@@ -115,25 +110,20 @@ namespace solneVik.Invoicing.Library.Clients
         {
             if (!response.IsSuccessStatusCode)
             {
-                var code = response.StatusCode;
-                var message = callerName;
-                var content = await response.Content.ReadAsStringAsync();
-
-                throw new MyKey4InvoicingClientException(code, message, content);
+                throw new MyKey4InvoicingClientException(response.StatusCode, callerName, await response.Content.ReadAsStringAsync());
             }
 
             TType responseObject;
             // Unit results skip reading and parsing, which lets empty success bodies through; the
             // caller gets default(Unit).
-            if (typeof (TType).Equals(typeof (Unit)))
+            if (typeof(TType) == typeof(Unit))
             {
                 responseObject = default(TType);
             }
             else
             {
-                string readAsStringAsync = await response.Content.ReadAsStringAsync();
                 // An empty body deserializes to null for reference types rather than throwing.
-                responseObject = JsonConvert.DeserializeObject<TType>(readAsStringAsync, JsonOptions.Value);
+                responseObject = JsonConvert.DeserializeObject<TType>(await response.Content.ReadAsStringAsync(), JsonOptions.Value);
             }
 
             return responseObject;
