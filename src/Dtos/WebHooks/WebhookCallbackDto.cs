@@ -40,10 +40,10 @@ namespace solneVik.Invoicing.Library.Dtos.WebHooks
 			}
 
 			var input = Encoding.UTF8.GetBytes(StringPayload);
-			var secret = Convert.FromBase64String(Base64Signature);
+			var signature = Convert.FromBase64String(Base64Signature);
 			using (var sha = new HMACSHA256(Convert.FromBase64String(base64Secret)))
 			{
-				return sha.ComputeHash(input).SequenceEqual(secret);
+				return sha.ComputeHash(input).SequenceEqual(signature);
 			}
 		}
 	}
