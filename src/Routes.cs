@@ -81,7 +81,7 @@ namespace solneVik.Invoicing.Library
 			/// Ids are joined with commas into one parameter. With an empty array the call still
 			/// goes out, with an empty value.
 			/// </summary>
-			public static ApiContract<IEnumerable<InvoiceDetailsDto>> GetByIds(Guid clientId, params Guid[] invoicesIds) => ApiContract<IEnumerable<InvoiceDetailsDto>>.Get(BaseUrl(clientId) + $"/invoices/by-ids?invoiceIds=" + string.Join(",", invoicesIds.Select(i => i.ToString())));
+			public static ApiContract<IEnumerable<InvoiceDetailsDto>> GetByIds(Guid clientId, params Guid[] invoicesIds) => ApiContract<IEnumerable<InvoiceDetailsDto>>.Get(BaseUrl(clientId) + "/invoices/by-ids?invoiceIds=" + string.Join(",", invoicesIds.Select(i => i.ToString())));
 
 			/// <summary>
 			/// A null operationId creates the document at client level; otherwise the document is
@@ -122,11 +122,11 @@ namespace solneVik.Invoicing.Library
 			/// These documents are reached under the "invoices-with-failures" path and the
 			/// "invoiceIds" key, even when the ids belong to credit notes.
 			/// </summary>
-			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByIds(Guid clientId, params Guid[] financeDocumentsIds) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + $"/invoices-with-failures/by-ids?invoiceIds=" + string.Join(",", financeDocumentsIds.Select(i => i.ToString())));
+			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByIds(Guid clientId, params Guid[] financeDocumentsIds) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + "/invoices-with-failures/by-ids?invoiceIds=" + string.Join(",", financeDocumentsIds.Select(i => i.ToString())));
 
-			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByOperationsIds(Guid clientId, params Guid[] operationsIds) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + $"/invoices-with-failures/by-operations?operationsIds=" + string.Join(",", operationsIds.Select(i => i.ToString())));
+			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByOperationsIds(Guid clientId, params Guid[] operationsIds) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + "/invoices-with-failures/by-operations?operationsIds=" + string.Join(",", operationsIds.Select(i => i.ToString())));
 
-			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByClientId(Guid clientId) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + $"/invoices-with-failures");
+			public static ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>> GetByClientId(Guid clientId) => ApiContract<IEnumerable<FinanceDocumentCreationStatusDto>>.Get(BaseUrl(clientId) + "/invoices-with-failures");
 		}
 
 		public static class Webhooks
@@ -135,7 +135,7 @@ namespace solneVik.Invoicing.Library
 
 			public static ApiContract<WebhookDetailsDto> GetById(Guid clientId, Guid webhookId) => ApiContract<WebhookDetailsDto>.Get($"{BaseUrl(clientId)}/webhooks/{webhookId}");
 
-			public static ApiContract<IEnumerable<WebhookDetailsDto>> GetByIds(Guid clientId, params Guid[] ids) => ApiContract<IEnumerable<WebhookDetailsDto>>.Get(BaseUrl(clientId) + $"/webhooks/by-ids?webHookIds=" + string.Join(",", ids.Select(i => i.ToString())));
+			public static ApiContract<IEnumerable<WebhookDetailsDto>> GetByIds(Guid clientId, params Guid[] ids) => ApiContract<IEnumerable<WebhookDetailsDto>>.Get(BaseUrl(clientId) + "/webhooks/by-ids?webHookIds=" + string.Join(",", ids.Select(i => i.ToString())));
 
 			public static ApiContract<IEnumerable<WebhookDetailsDto>> GetByOperationId(Guid clientId, Guid operationId) => ApiContract<IEnumerable<WebhookDetailsDto>>.Get($"{BaseUrl(clientId)}/operations/{operationId}/webhooks");
 
