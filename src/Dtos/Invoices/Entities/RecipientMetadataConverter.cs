@@ -83,8 +83,8 @@ namespace solneVik.Invoicing.Library.Dtos.Invoices.Entities
         /// </summary>
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            var jobject = JToken.FromObject(value, serializer);
-            jobject.WriteTo(writer);
+            var token = JToken.FromObject(value, serializer);
+            token.WriteTo(writer);
         }
     }
 }
